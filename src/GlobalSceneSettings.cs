@@ -168,6 +168,8 @@ public class GlobalSceneSettings : MonoBehaviour {
         UnitySampleAssets._2D.PlatformerCharacter2D._Rush = false;
 
         Time.timeScale = 1;
+        // Brings back the player and drops the GameOver calls still pending from the last run.
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     private static int intersCount = 0;

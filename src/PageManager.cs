@@ -63,6 +63,12 @@ public class PageManager : MonoBehaviour
 		{
 			animPage.SetTrigger ("showPage");
 		}
+
+		// The Play button: loads the game scene, build index 2.
+		public void ToGame ()
+		{
+			Application.LoadLevel(2);
+		}
 }
 
 [System.Serializable]

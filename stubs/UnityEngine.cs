@@ -172,9 +172,9 @@ namespace UnityEngine
         /// <summary>One frame: one fixed step of 0.02 s of scaled time.</summary>
         public static void Frame()
         {
+            Time.frameCount++;
             if (SceneManager.pending >= 0)
                 SceneManager.Load();
-            Time.frameCount++;
             Time.now += 0.02 * Time.timeScale;
             if (Time.timeScale > 0)
             {
