@@ -55,9 +55,7 @@ public static class Program
                 return () => Touch(value, w[3] == "began");
             if (w.Length == 4 && w[1] == "axis" && float.TryParse(w[3], out value))
                 return () => CrossPlatformInputManager.SetAxis(w[2], value);
-            if (w.Length == 3 && w[1] == "click" && Click(w[2]) != null)
-                return Click(w[2]);
-            return null;
+            return w.Length == 3 && w[1] == "click" ? Click(w[2]) : null;
         }
     }
 
