@@ -1,6 +1,7 @@
 // The start: does the engine's part. It registers the scenes, loads the splash, runs the frames and
 // feeds the player's input from the file named on the command line, one line each:
 //   <frame> touch <x> began|ended       (x up to 400 is the left half of the 800-wide screen)
+//   <frame> touch <x> moved <to>        (the touch at x slides to x to)
 //   <frame> axis Horizontal <value>
 //   <frame> click help|play|replay      (the scenes' buttons)
 //   <frame> quit
@@ -53,6 +54,8 @@ public static class Program
                 return () => last = 0;
             if (w.Length == 4 && w[1] == "touch" && float.TryParse(w[2], out value) && (w[3] == "began" || w[3] == "ended"))
                 return () => Touch(value, w[3] == "began");
+            if (w.Length == 5 && w[1] == "touch" && w[3] == "moved" && float.TryParse(w[2], out value) && float.TryParse(w[4], out float to))
+                return () => Move(value, to);
             if (w.Length == 4 && w[1] == "axis" && float.TryParse(w[3], out value))
                 return () => CrossPlatformInputManager.SetAxis(w[2], value);
             return w.Length == 3 && w[1] == "click" ? Click(w[2]) : null;
@@ -68,6 +71,14 @@ public static class Program
             Input.touches.Add(touch);
         else if (i >= 0)
             Input.touches[i] = touch;
+    }
+
+    /// <summary>The touch at x slides to the x given.</summary>
+    public static void Move(float x, float to)
+    {
+        int i = Input.touches.FindIndex(t => t.position.x == x);
+        if (i >= 0)
+            Input.touches[i] = new UnityEngine.Touch { position = new Vector2(to, 100), phase = TouchPhase.Moved };
     }
 
     /// <summary>A button of the scene that is loaded; a button that isn't there does nothing.</summary>
