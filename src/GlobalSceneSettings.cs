@@ -70,7 +70,7 @@ public class GlobalSceneSettings : MonoBehaviour {
             IcreaseTimeScore();
             IcreaseGameSpeed();
         }
-        else
+        else if (!IsInvoking("GameOver"))
             PlayerDeath();
 	}
 
@@ -168,7 +168,7 @@ public class GlobalSceneSettings : MonoBehaviour {
         UnitySampleAssets._2D.PlatformerCharacter2D._Rush = false;
 
         Time.timeScale = 1;
-        // Brings back the player and drops the GameOver calls still pending from the last run.
+        // Brings back the player.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 

@@ -162,6 +162,7 @@ namespace UnityEngine
 
         /// <summary>Calls the method when time seconds of scaled time have passed.</summary>
         public void Invoke(string methodName, float time) => invokes.Add((this, methodName, Time.now + time));
+        public bool IsInvoking(string methodName) => invokes.Any(i => i.behaviour == this && i.method == methodName);
     }
 
     /// <summary>Runs the frames, as the engine's player loop would.</summary>

@@ -102,6 +102,13 @@ public class JobTests : FreshRun
         CrossPlatformInputManager.SetAxis("Horizontal", 1);
         Engine.Frame();
         Assert.Equal(9.15f, PlatformerCharacter2D.CurrentRushTime, 4);
+        CrossPlatformInputManager.SetAxis("Horizontal", 0);
+        Program.Touch(700, true);
+        Engine.Frame();
+        Program.Move(700, 100);
+        Program.Touch(100, false);
+        Engine.Frame();
+        Assert.False(PlatformerCharacter2D._Rush);
     }
 
     [Fact]
@@ -193,6 +200,7 @@ public class JobTests : FreshRun
         Assert.Equal("Player|" + GlobalSceneSettings.Score, PlayerPrefs.GetString("Highscores"));
         Assert.Equal((1, 0, 0), (Printed("Appodeal.show BANNER_TOP"), Printed("AdMob banner Show"), Printed("Appodeal.show VIDEO")));
         Assert.Equal((false, true, 0f), (Settings.GamePlayCanvas.activeSelf, Settings.GameOverCanvas.activeSelf, Time.timeScale));
+        Assert.False(Settings.IsInvoking("GameOver"));
     }
 
     [Fact]

@@ -8,6 +8,7 @@ namespace UnitySampleAssets._2D
     {
         private PlatformerCharacter2D character;
         private bool jump;
+        private float touchBeganX;
 
 
         private void Awake()
@@ -35,7 +36,10 @@ namespace UnitySampleAssets._2D
 					// A touch exactly on the middle counts as the left half.
 					float Btn = Screen.width/2;
 					Touch touch = Input.GetTouch(0);
-					if (touch.position.x <= Btn){
+					// A touch counts for the half where it began, wherever it is lifted.
+					if (touch.phase == TouchPhase.Began)
+						touchBeganX = touch.position.x;
+					if (touchBeganX <= Btn){
 						if (touch.phase == TouchPhase.Began)
 						{
 							btnDown = true;
@@ -45,7 +49,7 @@ namespace UnitySampleAssets._2D
 						}
 					}
 					
-					if (touch.position.x > Btn){
+					if (touchBeganX > Btn){
 						if (touch.phase == TouchPhase.Began)
 						{
 							btnDown_r = true;
