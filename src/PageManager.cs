@@ -29,33 +29,33 @@ public class PageManager : MonoBehaviour
 			// clamped.
 			if (curentPageNum != setPageNum)
 			{
-				var plClr = Pages[curentPageNum];
-				var pos = plClr.trPage.localPosition;
+				var oldPage = Pages[curentPageNum];
+				var pos = oldPage.trPage.localPosition;
 				
-				var newpos = pos.x - plClr.xSpeed;
-				plClr.trPage.localPosition = new Vector3(newpos, pos.y, pos.z);
+				var newpos = pos.x - oldPage.xSpeed;
+				oldPage.trPage.localPosition = new Vector3(newpos, pos.y, pos.z);
 				
-				var plInd = Pages[setPageNum];
-				var posInd = plInd.trPage.localPosition;
+				var newPage = Pages[setPageNum];
+				var posInd = newPage.trPage.localPosition;
 				
-				var newposInd = posInd.x - plInd.xSpeed;
+				var newposInd = posInd.x - newPage.xSpeed;
 				if (posInd.x <= 0)
 				{
 					newposInd = 0;
 					curentPageNum = setPageNum;
 				}
 
-				plInd.trPage.localPosition = new Vector3(newposInd, posInd.y, posInd.z);
+				newPage.trPage.localPosition = new Vector3(newposInd, posInd.y, posInd.z);
 			}
 		}
 
 		public void SetPage(int iSetPageNum)
 		{
-			var newInd = Pages[iSetPageNum];
+			var newPage = Pages[iSetPageNum];
 			// Places the incoming page off screen to the right (screen width plus its offset) so
 			// Update can slide it in.
-			newInd.trPage.localPosition = new Vector3(Screen.width + newInd.xFromCamera, newInd.trPage.localPosition.y, 1f);
-			newInd.objPage.SetActive(true);
+			newPage.trPage.localPosition = new Vector3(Screen.width + newPage.xFromCamera, newPage.trPage.localPosition.y, 1f);
+			newPage.objPage.SetActive(true);
 			setPageNum = iSetPageNum;
 		}
 
