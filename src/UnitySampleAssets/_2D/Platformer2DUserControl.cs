@@ -34,12 +34,12 @@ namespace UnitySampleAssets._2D
 				if (Input.touchCount > 0)
 				{
 					// A touch exactly on the middle counts as the left half.
-					float Btn = Screen.width/2;
+					float middleX = Screen.width/2;
 					Touch touch = Input.GetTouch(0);
 					// A touch counts for the half where it began, wherever it is lifted.
 					if (touch.phase == TouchPhase.Began)
 						touchBeganX = touch.position.x;
-					if (touchBeganX <= Btn){
+					if (touchBeganX <= middleX){
 						if (touch.phase == TouchPhase.Began)
 						{
 							btnDown = true;
@@ -49,7 +49,7 @@ namespace UnitySampleAssets._2D
 						}
 					}
 					
-					if (touchBeganX > Btn){
+					if (touchBeganX > middleX){
 						if (touch.phase == TouchPhase.Began)
 						{
 							btnDown_r = true;
