@@ -187,8 +187,7 @@ public class GameState : MonoBehaviour {
             DateTime timeNow = System.DateTime.UtcNow;
             TimeSpan span = timeNow - mTimeAdsOff;
             double hours = span.TotalHours;
-            bool IsAds = (hours > GlobalGameSettings.NoAdsHours);
-            return (IsAds);
+            return hours > GlobalGameSettings.NoAdsHours;
         }
     } // UserGameState
 }
