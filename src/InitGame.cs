@@ -13,7 +13,7 @@ public class InitGame : MonoBehaviour {
 		string appKey = "YOUR_APPODEAL_APP_KEY";
 
 		Appodeal.disableLocationPermissionCheck();
-		Appodeal.confirm(2);
+		Appodeal.confirm(Appodeal.VIDEO);
 		Appodeal.initialize(appKey, 134);
 	}
 	
